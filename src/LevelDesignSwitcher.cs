@@ -1,0 +1,61 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+/// <summary>
+/// Debug menu: one column per circuit, scene names built as circuit plus difficulty letter, then
+/// the training variants below.
+/// </summary>
+public class LevelDesignSwitcher : MonoBehaviour {
+    private string[] circuitsName = new string[6] { "Monaco", "Abu Dhabi", "Spa", "Shangai", "Singapour", "MoonRace" };
+    private string[] difficultyName = new string[3] { "B", "P", "E" };
+
+    public int heightButton = 50;
+    public int widthButton = 100;
+
+
+	void Start () {
+
+	}
+	
+    void OnGUI()
+    {
+        int posX = 20;
+        int posY = 0; 
+
+        for(int i = 0; i < circuitsName.Length; i++)
+        {
+            int posX2 = posX;
+            int posY2 = posY;
+
+            int posY3 = posY2 + heightButton + 10;
+
+            for (int j = 0; j < difficultyName.Length; j++)
+            {
+                // The scene name must match a level in the build exactly, e.g. "MonacoB" or
+                // "Monaco TrainingB".
+                string name = circuitsName[i] + difficultyName[j];
+                if (GUI.Button(new Rect(posX2, posY3, widthButton, heightButton), name))
+                {
+                    Application.LoadLevel(name);
+                }
+                posY3 += heightButton + 20;
+
+            }
+
+            int posX4 = posX;
+            int posY4 = posY3;
+
+            for (int j = 0; j < difficultyName.Length; j++)
+            {
+                string name = circuitsName[i] + " Training" + difficultyName[j];
+                if (GUI.Button(new Rect(posX4, posY4, widthButton, heightButton), name))
+                {
+                    Application.LoadLevel(name);
+                }
+                posY4 += heightButton + 20;
+            }
+
+            posX += widthButton + 20;
+        }
+    }
+}

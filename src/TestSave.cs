@@ -1,0 +1,33 @@
+using UnityEngine;
+using System.Runtime.Serialization.Formatters.Binary;
+using RestKitAPI;
+
+
+public class TestSave : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {        
+        // Expects a saved profile and a result for track "tid". Without them, Start throws
+        // NullReferenceException or KeyNotFoundException.
+        SaveDataManager.LoadFromPlayerPrefs();
+        Debug.Log(SaveDataManager.ProfileFacebook.first_name);
+        Debug.Log(SaveDataManager.TrackResults["tid"].bestLap);
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	    
+	}
+    /// <summary>
+    /// Writes a fixed profile that Start then reads back.
+    /// </summary>
+    private void SaveProfile()
+    {
+        ProfileFacebook profile = new ProfileFacebook();
+        profile.fbid = "zvfevssr";
+        profile.first_name = "toto";
+        profile.last_name = "yo";
+        SaveDataManager.ProfileFacebook = profile;
+        Debug.Log("done");
+    }
+}
