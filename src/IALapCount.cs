@@ -11,9 +11,9 @@ public class IALapCount : MonoBehaviour {
 		wptr=GetComponent<WaypointProgressTrackerRace>();
 	}
 	public void PassLine(float lapLength, float time){
-		// Counts a lap only once ProgressDistance passes lapCount+1, which stops repeated triggers
-		// while crossing the line.
-		if(wptr.ProgressDistance>lapCount+1){
+		// Counts a lap only once ProgressDistance passes lapCount+1 laps, which stops repeated
+		// triggers while crossing the line.
+		if(wptr.ProgressDistance>(lapCount+1)*lapLength){
 
 			lapCount++;
 

@@ -111,13 +111,12 @@ public class LANROREX_StaticData : MonoBehaviour
 		set{ sIosUrl = value; }
 	}
 	/// <summary>
-	/// This property reads and writes sAndroidUrl, not sCurDeviceMarketUrl, so setting it also
-	/// changes androidUrl.
+	/// The store page of the platform the game runs on, set by ConfigReader.
 	/// </summary>
 	public static string curDeviceMarketUrl
 	{
-		get{ return sAndroidUrl; }
-		set{ sAndroidUrl = value; }
+		get{ return sCurDeviceMarketUrl; }
+		set{ sCurDeviceMarketUrl = value; }
 	}
 	
 	#region PlayerInGame

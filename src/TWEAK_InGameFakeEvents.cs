@@ -12,9 +12,10 @@ public class TWEAK_InGameFakeEvents : MonoBehaviour
 {
 	private void OnInGameMenuReady()
 	{
-		// The in-game menu is shown half a second after it reports ready; brake presses are only
-		// logged.
+		// The in-game menu is shown half a second after it reports ready, the opponents and the
+		// pause button a second after; brake presses are only logged.
 		StartCoroutine(DelayShowInGameMenu(0.5f));
+		StartCoroutine(DelayAddPlayer(1.0f));
 		LANROREX_StaticData.evtBtnBrake += OnBtnBrake;
 	}
 

@@ -3,6 +3,7 @@
 /// Summary: Launch scene for a .dll build
 using UnityEngine;
 using System.Collections;
+using RestKitAPI;
 
 /// <summary>
 /// Sets up the static data once: it registers menu callbacks, difficulties, tracks and scenes, then
@@ -26,6 +27,9 @@ public class TWEAK_Launcher : MonoBehaviour
 			LANROREX_StaticData.evtMenuAskForShare += OnAskForShare;
 			LANROREX_StaticData.evtMenuAskForTrophy += OnAskForTrophy;
 			LANROREX_StaticData.evtMenuAskForDownloadUpdate += OnAskForForDownloadUpdate;
+			LANROREX_StaticData.evtMenuAskForSoundStateChange += OnAskForSoundStateChange;
+			// The saved sound flag is in force from the start.
+			OnAskForSoundStateChange(PlayerPrefs.GetInt("soundIsActive", 1) == 1);
 			// Create the Google Analytics tag
 			LANROREX_StaticData.evtGA += OnMenuGa;
 			// add the available difficulties, bool available
@@ -108,6 +112,7 @@ public class TWEAK_Launcher : MonoBehaviour
 		LANROREX_StaticData.evtMenuAskForShare -= OnAskForShare;
 		LANROREX_StaticData.evtMenuAskForTrophy -= OnAskForTrophy;
 		LANROREX_StaticData.evtMenuAskForDownloadUpdate -= OnAskForForDownloadUpdate;
+		LANROREX_StaticData.evtMenuAskForSoundStateChange -= OnAskForSoundStateChange;
 		LANROREX_StaticData.evtGA -= OnMenuGa;
 	}
 
@@ -118,13 +123,13 @@ public class TWEAK_Launcher : MonoBehaviour
 	
 	private IEnumerator DelayShowMainMenu(float _fDelay)
 	{
-		// Order: show the menu, wait another second, load the save, then ask for Game Center login
-		// only if it was not shown before.
+		// Order: load the save, so the first Home shows the saved results, show the menu, wait
+		// another second, then ask for Game Center login only if it was not shown before.
 		yield return new WaitForSeconds (_fDelay);
+		SaveDataManager.LoadFromPlayerPrefs ();
 		LANROREX_StaticData.ShowMainMenu();
 
 		yield return new WaitForSeconds (_fDelay);
-		SaveDataManager.LoadFromPlayerPrefs ();
 
 		// Test if already done
 		Debug.Log("GamecenterShow::"+SaveDataManager.GameCenterShown);
@@ -189,6 +194,12 @@ public class TWEAK_Launcher : MonoBehaviour
 	{
 		// Opens the store page for this device so the update can be downloaded.
 		Application.OpenURL(LANROREX_StaticData.curDeviceMarketUrl);
+	}
+
+	private void OnAskForSoundStateChange(bool _bSoundIsActive)
+	{
+		// Silences or restores all audio through the listener, as LANROREX_Sound.DisableSound does.
+		AudioListener.volume = _bSoundIsActive ? 1 : 0;
 	}
 
 	private void OnMenuGa(string gaId)

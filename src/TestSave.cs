@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Runtime.Serialization.Formatters.Binary;
 using RestKitAPI;
+using RestKitData;
 
 
 public class TestSave : MonoBehaviour {

@@ -1,0 +1,282 @@
+using StaticDataCollection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The menus as the harness scenes run them (issue 2).
+/// </summary>
+public class MenuTests : GameTest
+{
+	/// <summary>Starts MainMenu and closes the update popup the harness asks for.</summary>
+	GUI_Home StartMenu()
+	{
+		Load("MainMenu");
+		Run(2f);
+		Click("GUI_PopupUpdate", "BtnBackClicked");
+		Run(1f);
+		return Find<GUI_Home>();
+	}
+
+	void Connect(string _sScreen, string _sButton)
+	{
+		Click(_sScreen, _sButton);
+		Run(0.5f);
+		Assert.NotNull(Find<GUI_Waiter>());
+		Run(2.5f);
+	}
+
+	[Fact]
+	public void StartShowsHomeAndThePlayersResultsOnceKnown()
+	{
+		GUI_Home home = StartMenu();
+		Assert.NotNull(Find<GUI_Bg>());
+		Assert.NotNull(Find<GUI_SettingsBar>());
+		Assert.Equal("// " + Language.Get("TRACK_0"), home.lblTrackName.text);
+		Assert.Equal("", home.lblBestLap.text);
+		Assert.False(home.lblRank.gameObject.activeSelf);
+
+		Connect("GUI_Home", "FacebookConnectClicked");
+		Click("GUI_PopupFBConnectResult", "BtnOKClicked");
+		Assert.Equal("25'42\"00", home.lblBestLap.text);
+		Assert.Equal("25'48\"00", home.lblBestRace.text);
+		Assert.Equal("1", home.lblRank.text);
+		Assert.Equal(Language.Get("ST"), home.lblSt.text);
+		Assert.Equal("picto_rank1", home.sprtRank.spriteName);
+		Assert.False(home.goBtnFacebook.activeSelf);
+	}
+
+	[Fact]
+	public void NextAndPreviousTrackWrapAround()
+	{
+		GUI_Home home = StartMenu();
+		Click("GUI_Home", "PrevTrack");
+		Assert.Equal("TRACK_5", LANROREX_StaticData.GetCurSelectectedTrack().sTrackId);
+		Assert.Equal("// " + Language.Get("TRACK_5"), home.lblTrackName.text);
+		Assert.Equal("TRACK_5", home.textureTrack.mainTexture.name);
+		Click("GUI_Home", "NextTrack");
+		Click("GUI_Home", "NextTrack");
+		Assert.Equal("TRACK_1", LANROREX_StaticData.GetCurSelectectedTrack().sTrackId);
+		Assert.Equal("TRACK_1", home.textureTrack.mainTexture.name);
+	}
+
+	[Fact]
+	public void DifficultyPopupChoosesAndUnlocksExpertByASharing()
+	{
+		GUI_Home home = StartMenu();
+		Click("GUI_Home", "DifficultyClicked");
+		Run(1f);
+		Click("GUI_PopupDifficulty", "BtnProfessionalClicked");
+		Run(1f);
+		Assert.Equal("professional", LANROREX_StaticData.GetCurSelectedDifficulty().sDifficulty);
+		Assert.Equal(Language.Get("PROFESSIONAL"), home.lblDifficultyButton.text);
+		Assert.Null(Find<GUI_PopupDifficulty>());
+
+		Click("GUI_Home", "DifficultyClicked");
+		Run(1f);
+		Assert.False(Host.Click("scrptBtnExpert", "BtnExpertClicked", null));
+		Click("GUI_PopupDifficulty", "BtnFBConnectClicked");
+		Assert.True(LANROREX_StaticData.GetPlayerHasShare());
+		Assert.Equal(Language.Get("FACEBOOK_SHARE_TEXT3"), Find<GUI_PopupDifficulty>().lblFacebookText.text);
+		Click("scrptBtnExpert", "BtnExpertClicked");
+		Run(1f);
+		Assert.Equal(Language.Get("EXPERT"), home.lblDifficultyButton.text);
+
+		Click("GUI_Home", "DifficultyClicked");
+		Run(1f);
+		Assert.False(Host.Click("GUI_Home", "NextTrack", null));
+		UnityHost.SetKey(KeyCode.Escape, true);
+		UnityHost.Step();
+		UnityHost.SetKey(KeyCode.Escape, false);
+		Run(1f);
+		Assert.Null(Find<GUI_PopupDifficulty>());
+		Click("GUI_Home", "NextTrack");
+	}
+
+	[Fact]
+	public void StartPagesShowTheTrackGoBackAndPlayLoadsTheLevel()
+	{
+		StartMenu();
+		Click("GUI_Home", "RaceClicked");
+		Run(1f);
+		Assert.Equal("// " + Language.Get("TRACK_0"), Find<GUI_StartRace>().lblTrackName.text);
+		Click("GUI_StartRace", "BtnBackClicked");
+		Run(1f);
+		Assert.Null(Find<GUI_StartRace>());
+		Click("GUI_Home", "TrainingClicked");
+		Run(1f);
+		Assert.Equal("// " + Language.Get("TRACK_0"), Find<GUI_StartTraining>().lblTrackName.text);
+
+		Click("GUI_StartTraining", "BtnPlayClicked");
+		Assert.Equal("training", LANROREX_StaticData.curSelectedMode);
+		GUI_Loading loading = Find<GUI_Loading>();
+		Assert.Equal(0f, loading.slider.value);
+		Assert.Equal(-200f, loading.trsfHelmet.localPosition.x);
+		Run(1.6f);
+		float fProgress = loading.slider.value;
+		Assert.InRange(fProgress, 0.01f, 1f);
+		Assert.Equal(-200f + 374f * fProgress, loading.trsfHelmet.localPosition.x, 3);
+		Run(1f);
+		Assert.Equal("InGame", Application.loadedLevelName);
+		Assert.NotNull(Find<LANROREX_InGame>());
+	}
+
+	[Fact]
+	public void HelpStepsThroughItsHintsAndGoesBack()
+	{
+		StartMenu();
+		Click("GUI_SettingsBar", "HelpClicked");
+		Run(1f);
+		GUI_Help help = Find<GUI_Help>();
+		Assert.True(help.texts[0].activeSelf);
+		Assert.False(help.leftZone.activeSelf);
+		Run(help.timeStep);
+		Assert.True(help.texts[1].activeSelf && help.leftZone.activeSelf && !help.texts[0].activeSelf);
+		Run(help.timeStep);
+		Assert.True(help.texts[2].activeSelf && help.rightZone.activeSelf && !help.leftZone.activeSelf);
+		Run(help.timeStep);
+		Assert.True(help.texts[3].activeSelf && help.brakeZone.activeSelf);
+		Click("GUI_Help", "BtnBackClicked");
+		Run(1f);
+		Assert.Null(Find<GUI_Help>());
+		Assert.NotNull(Find<GUI_Home>());
+	}
+
+	[Fact]
+	public void RankingAsksToConnectThenShowsTheGeneralRankingByTrack()
+	{
+		StartMenu();
+		Click("GUI_Home", "RankingClicked");
+		Run(1f);
+		Connect("GUI_AskForFBConnect", "BtnFBConnectClicked");
+		GUI_PopupFBConnectResult result = Find<GUI_PopupFBConnectResult>();
+		Assert.Equal(Language.Get("FB_CONNECT_RESULT_SUCCESS"), result.lblResult.text);
+		Click("GUI_PopupFBConnectResult", "BtnOKClicked");
+		Run(1f);
+		GUI_Ranking ranking = Find<GUI_Ranking>();
+		Assert.Equal(5, ranking.scrptGrid.GetComponentsInChildren<GUI_CellFacebook>().Length);
+		Click("GUI_Ranking", "PrevTrack");
+		Run(0.1f);
+		Assert.Equal(Language.Get("TRACK_5"), ranking.lblTrackName.text);
+		Assert.Equal(4, ranking.scrptGrid.GetComponentsInChildren<GUI_CellFacebook>().Length);
+	}
+
+	[Fact]
+	public void FriendsPanelComesBesideTheRacePageOnceConnected()
+	{
+		StartMenu();
+		Click("GUI_Home", "RaceClicked");
+		Run(1f);
+		Assert.Null(Find<GUI_FacebookRanking>());
+		Connect("GUI_StartRace", "FacebookConnectClicked");
+		GUI_FacebookRanking friends = Find<GUI_FacebookRanking>();
+		GUI_CellFacebook[] tCells = friends.scrptGrid.GetComponentsInChildren<GUI_CellFacebook>();
+		Assert.Equal(4, tCells.Length);
+		Assert.Contains(tCells, c => c.lblName.text == "Anna B");
+		Assert.DoesNotContain(tCells, c => c.lblName.text == "Moi");
+	}
+
+	[Fact]
+	public void UpdatePopupClosesOrAsksForTheDownload()
+	{
+		Load("MainMenu");
+		Run(2f);
+		Assert.NotNull(Find<GUI_PopupUpdate>());
+		bool bAsked = false;
+		LANROREX_StaticData.evtMenuAskForDownloadUpdate += () => bAsked = true;
+		Click("GUI_PopupUpdate", "BtnDownload");
+		Run(1f);
+		Assert.True(bAsked);
+		Assert.Null(Find<GUI_PopupUpdate>());
+	}
+
+	[Fact]
+	public void SettingsBarFlipsTheSoundAndAsksForTrophies()
+	{
+		StartMenu();
+		bool? bSound = null;
+		bool bTrophies = false;
+		LANROREX_StaticData.evtMenuAskForSoundStateChange += b => bSound = b;
+		LANROREX_StaticData.evtMenuAskForTrophy += () => bTrophies = true;
+		GUI_SettingsBar bar = Find<GUI_SettingsBar>();
+		Click("GUI_SettingsBar", "ChangeVolumeStateClicked");
+		Assert.Equal(0, PlayerPrefs.GetInt("soundIsActive", 1));
+		Assert.Equal(false, bSound);
+		Assert.Equal("button_sound_off", bar.scrptBtnSoundTextureHandler.sprt.spriteName);
+		Click("GUI_SettingsBar", "ChangeVolumeStateClicked");
+		Assert.Equal(true, bSound);
+		Assert.Equal("button_sound_on", bar.scrptBtnSoundTextureHandler.sprt.spriteName);
+		Click("GUI_SettingsBar", "TrophiesClicked");
+		Assert.True(bTrophies);
+	}
+
+	[Fact]
+	public void InGameHudFollowsTheClockAndPauseResumeRestartEndWork()
+	{
+		StartMenu();
+		Click("GUI_Home", "TrainingClicked");
+		Run(1f);
+		Click("GUI_StartTraining", "BtnPlayClicked");
+		Run(3f);
+		Run(1.5f);
+		GUI_InGame hud = Find<GUI_InGame>();
+		Assert.Contains("0[FFFFFF]/3", hud.lblRounds.text);
+		Assert.Contains("00'15\"10", hud.lblTimeLaps.text);
+		Assert.Contains("00'14\"99", hud.lblTimeLaps.text);
+		float fBefore = LANROREX_StaticData.GetCurPlayerInGameInfo().fCurTime;
+		Run(1f);
+		float fNow = LANROREX_StaticData.GetCurPlayerInGameInfo().fCurTime;
+		Assert.Equal(fBefore + 1f, fNow, 1);
+		Assert.Contains(LANROREX_StaticFunctions.SecondsToFormatedString(fNow), hud.lblTime.text);
+
+		UnityHost.SetKey(KeyCode.Escape, true);
+		UnityHost.Step();
+		UnityHost.SetKey(KeyCode.Escape, false);
+		Run(1f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.NotNull(Find<GUI_Pause>());
+		fBefore = LANROREX_StaticData.GetCurPlayerInGameInfo().fCurTime;
+		Run(1f);
+		Assert.Equal(fBefore, LANROREX_StaticData.GetCurPlayerInGameInfo().fCurTime);
+		Click("GUI_Pause", "Resume");
+		Run(1f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(Find<GUI_Pause>());
+
+		Click("goBtnPause", "Pause");
+		Run(1f);
+		Click("GUI_Pause", "Restart");
+		Run(1f);
+		Assert.NotNull(Find<GUI_Loading>());
+		Run(3f);
+		Assert.Equal("InGame", Application.loadedLevelName);
+		Assert.NotNull(Find<GUI_InGame>());
+
+		Click("goBtnPause", "Pause");
+		Run(1f);
+		Click("GUI_Pause", "End");
+		Run(4f);
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.NotNull(Find<GUI_Home>());
+		Assert.Null(Find<GUI_Loading>());
+	}
+
+	[Fact]
+	public void FadeOverlayFadesInStaysFadesOutThenIsGone()
+	{
+		LANROREX_MainMenu menu = new GameObject("menu").AddComponent<LANROREX_MainMenu>();
+		GameObject prefab = UnityHost.CreatePrefab("Fade");
+		prefab.AddComponent<GUITexture>();
+		menu.scrptFadeToBlackPrefab = prefab.AddComponent<TWEAK_FadeToBlack>();
+		menu.enabled = false;
+		menu.FadeToBlack(1f, 1f, 1f);
+		TWEAK_FadeToBlack fade = Find<TWEAK_FadeToBlack>();
+		Run(0.25f);
+		Assert.InRange(fade.guiTexture.color.a, 0.05f, 0.95f);
+		Run(1f);
+		Assert.Equal(1f, fade.guiTexture.color.a);
+		Run(0.5f);
+		Assert.InRange(fade.guiTexture.color.a, 0.05f, 0.95f);
+		Run(1.5f);
+		Assert.Null(Find<TWEAK_FadeToBlack>());
+	}
+}
