@@ -32,17 +32,22 @@ public static class MenuScenes
 	{
 		LANROREX_InGame menu = AddMenu<LANROREX_InGame>("InGameMenu");
 		GUI_InGame inGame = menu.scrptGUIIngamePrefab;
-		Relay(inGame, inGame.scrptBtnBrake, StaticDataCollection.ButtonType.Brake);
-		Relay(inGame, inGame.scrptBtnGoLeft, StaticDataCollection.ButtonType.Left);
-		Relay(inGame, inGame.scrptBtnGoRight, StaticDataCollection.ButtonType.Right);
+		// Left and right buttons in the bottom-left corner, brake in the bottom-right, in UI units (pixels at 720 high).
+		Relay(inGame, inGame.scrptBtnBrake, StaticDataCollection.ButtonType.Brake, new Vector3(520f, -260f, 0f));
+		Relay(inGame, inGame.scrptBtnGoLeft, StaticDataCollection.ButtonType.Left, new Vector3(-520f, -260f, 0f));
+		Relay(inGame, inGame.scrptBtnGoRight, StaticDataCollection.ButtonType.Right, new Vector3(-340f, -260f, 0f));
 		return menu;
 	}
 
-	static void Relay(GUI_InGame _inGame, Component _button, StaticDataCollection.ButtonType _type)
+	static void Relay(GUI_InGame _inGame, Component _button, StaticDataCollection.ButtonType _type, Vector3 _vPosition)
 	{
 		TWEAK_OnPressRelayer relayer = _button.gameObject.AddComponent<TWEAK_OnPressRelayer>();
 		relayer.btnType = _type;
 		relayer.scprtInGame = _inGame;
+		_button.transform.localPosition = _vPosition;
+		UISprite sprite = _button.gameObject.AddComponent<UISprite>();
+		sprite.width = 160;
+		sprite.height = 160;
 	}
 
 	static T AddMenu<T>(string _sName) where T : LANROREX_BaseMenu
@@ -51,6 +56,8 @@ public static class MenuScenes
 		GameObject root = UnityHost.CreatePrefab("UI Root");
 		root.tag = "GUIRoot";
 		root.AddComponent<UIRoot>().activeHeight = 720;
+		// As NGUI's root scales the UI: 720 UI units fill the height of the GUI camera's view.
+		root.transform.localScale = Vector3.one * (2f / 720f);
 		root.AddComponent<TWEAK_AtlasSwitcher>().scrptAtlas = Child(root, "Atlas").AddComponent<UIAtlas>();
 		GameObject cam = Child(root, "Camera");
 		cam.tag = "GUICamera";

@@ -431,6 +431,8 @@ public class LANROREX_StaticData : MonoBehaviour
 	public static StaticDataCollection.PlayerTrackInfo AddPlayer(string _sTrackId, float _fTrackBestLap, float _fTrackBestRace, string _sPlayerId, string _sPlayerName, string _sProfilImgUrl, int _iRank, int _iPodiumBeginner, int _iPodiumProfessional, int _iPodiumExpert)
 	{
 		StaticDataCollection.PlayerTrackInfo playerInfo = new StaticDataCollection.PlayerTrackInfo(_sTrackId, _fTrackBestLap, _fTrackBestRace, _sPlayerId, _sPlayerName, _sProfilImgUrl, _iRank, _iPodiumBeginner, _iPodiumProfessional, _iPodiumExpert);
+		// Created before the table is handed over: in TestSave the saved results are the first players.
+		CheckDictionariesAreCreated();
 		AddPlayer(playerInfo, dPlayerInfosByTrack);
 		return playerInfo;
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -177,11 +178,18 @@ public class RaceManager : MonoBehaviour
 	#endregion
 
 	#region Handler
-	/// <summary>
-	/// The in-game menu is ready: show it and light the countdown.
-	/// </summary>
 	private void OnInGameMenuReady()
 	{
+		StartCoroutine(DelayShowInGameMenu(0.5f));
+	}
+
+	/// <summary>
+	/// The menu's screens hide themselves 0.2 s after they are set up, so the in-game screen is
+	/// shown after that, and the countdown lights up with it.
+	/// </summary>
+	private IEnumerator DelayShowInGameMenu(float _fDelay)
+	{
+		yield return new WaitForSeconds(_fDelay);
 		LANROREX_StaticData.ShowInGameMenu();
 		scrptCountDown.StartCount();
 	}

@@ -25,10 +25,20 @@ public abstract class GameTest : IDisposable
 			Scenes.RegisterAll();
 			bRegistered = true;
 		}
-		UnityHost.Reset();
 		Directory.CreateDirectory(sPrefsFolder);
 		UnityHost.PlayerPrefsFolder = sPrefsFolder;
 		UnityHost.Log = lLog.Add;
+		Restart();
+	}
+
+	/// <summary>
+	/// What the game's next start finds: no objects, the statics back to their first values, and
+	/// PlayerPrefs as the host saves them when it quits.
+	/// </summary>
+	protected void Restart()
+	{
+		PlayerPrefs.Save();
+		UnityHost.Reset();
 		foreach (Type type in typeof(LANROREX_StaticData).Assembly.GetTypes())
 		{
 			ResetStatics(type);

@@ -279,4 +279,126 @@ public class MenuTests : GameTest
 		Run(1.5f);
 		Assert.Null(Find<TWEAK_FadeToBlack>());
 	}
+
+	static T Add<T>(GameObject _go) where T : Component
+	{
+		return _go.AddComponent<T>();
+	}
+
+	[Fact]
+	public void SoundFindsClipsMutesFromTheSavedFlagsAndPausesKeepingTheTime()
+	{
+		GameObject go = new GameObject("Sound");
+		go.SetActive(false);
+		LANROREX_Sound sound = Add<LANROREX_Sound>(go);
+		AudioClip defaultClip = new AudioClip { name = "_default" };
+		AudioClip engine = new AudioClip { name = "Engine" };
+		sound.acSounds = new AudioClip[] { defaultClip, engine };
+		PlayerPrefs.SetInt("CfgSound", 0);
+		go.SetActive(true);
+		Assert.Same(engine, sound.GetSoundByName("Engine"));
+		Assert.Same(defaultClip, sound.GetSoundByName("Horn"));
+		Assert.Equal(0f, sound.fGlobaleSoundVolume);
+
+		AdditionnalCollection.Sound playing = new AdditionnalCollection.Sound { asSource = Add<AudioSource>(go), fVolume = 0.8f, fPitch = 1f };
+		playing.asSource.Play();
+		sound.AddSoundToPausable(playing);
+		PlayerPrefs.SetInt("CfgSound", 1);
+		sound.MuteSoundChanged();
+		Assert.Equal(0.8f, playing.asSource.volume);
+		sound.TimeScaleChange(0.5f);
+		Assert.Equal(0.5f, playing.asSource.pitch);
+
+		playing.asSource.time = 1.5f;
+		sound.PauseAllSound();
+		Time.timeScale = 0f;
+		UnityHost.Step();
+		Assert.False(playing.asSource.isPlaying);
+		sound.UnpauseAllSound();
+		Assert.True(playing.asSource.isPlaying);
+		Assert.Equal(1.5f, playing.asSource.time);
+		Assert.Equal(1f, playing.asSource.pitch);
+		Time.timeScale = 1f;
+		playing.asSource.Stop();
+		UnityHost.Step();
+		sound.StopAllSound();
+		sound.DisableSound(true);
+		Assert.Equal(0f, AudioListener.volume);
+		sound.DisableSound(false);
+		Assert.Equal(1f, AudioListener.volume);
+	}
+
+	[Fact]
+	public void WaitingScreenCyclesItsDice()
+	{
+		GameObject go = new GameObject("Waiting");
+		go.SetActive(false);
+		GUI_WaitingScreen waiting = Add<GUI_WaitingScreen>(go);
+		MenuScenes.Fill(waiting);
+		go.SetActive(true);
+		Assert.True(waiting.tgoDices[0].activeSelf && !waiting.tgoDices[1].activeSelf);
+		Run(1.1f);
+		Assert.True(waiting.tgoDices[1].activeSelf && !waiting.tgoDices[2].activeSelf);
+		Run(1.1f);
+		Assert.True(waiting.tgoDices[2].activeSelf);
+		Run(1.1f);
+		Assert.True(waiting.tgoDices[0].activeSelf && !waiting.tgoDices[1].activeSelf && !waiting.tgoDices[2].activeSelf);
+	}
+
+	[Fact]
+	public void DifficultyNameAndLocalizeTranslateTheirLabels()
+	{
+		LANROREX_StaticData.AddDifficulty("professional", true);
+		GameObject go = new GameObject("Difficulty");
+		UILabel difficulty = Add<UILabel>(go);
+		Add<TWEAK_DifficultyName>(go);
+		GameObject goText = new GameObject("Text");
+		goText.SetActive(false);
+		UILabel text = Add<UILabel>(goText);
+		text.text = "TIME";
+		Add<TWEAK_Localize>(goText);
+		goText.SetActive(true);
+		UnityHost.Step();
+		Assert.Equal(Language.Get("PROFESSIONAL"), difficulty.text);
+		Assert.Equal(Language.Get("TIME"), text.text);
+		goText.SetActive(false);
+		goText.SetActive(true);
+		Assert.Equal(Language.Get("TIME"), text.text);
+		Assert.NotEqual("TIME", text.text);
+	}
+
+	[Fact]
+	public void DisablableButtonSwitchesItsColliderButtonAndOverlay()
+	{
+		GameObject go = new GameObject("Button");
+		GUI_DisablableButton button = Add<GUI_DisablableButton>(go);
+		MenuScenes.Fill(button);
+		button.ChangeEnableState(false);
+		Assert.False(go.GetComponent<Collider>().enabled);
+		Assert.False(button.scrptButton.isEnabled);
+		Assert.True(button.sprtToEnableOnDisabled.gameObject.activeSelf);
+		button.ChangeEnableState(true);
+		Assert.True(go.GetComponent<Collider>().enabled && button.scrptButton.isEnabled);
+		Assert.False(button.sprtToEnableOnDisabled.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void PressRelayersForwardTheHeldButtonsOfTheInGameScreen()
+	{
+		StartMenu();
+		Click("GUI_Home", "RaceClicked");
+		Run(1f);
+		Click("GUI_StartRace", "BtnPlayClicked");
+		Run(4.5f);
+		GUI_InGame hud = Find<GUI_InGame>();
+		string sHeld = "";
+		LANROREX_StaticData.evtBtnBrake += b => sHeld += "brake " + b + ";";
+		LANROREX_StaticData.evtBtnLeft += b => sHeld += "left " + b + ";";
+		LANROREX_StaticData.evtBtnRight += b => sHeld += "right " + b + ";";
+		hud.scrptBtnBrake.SendMessage("OnPress", true);
+		hud.scrptBtnGoLeft.SendMessage("OnPress", true);
+		hud.scrptBtnGoLeft.SendMessage("OnPress", false);
+		LANROREX_StaticData.MenuCanPressButton(ButtonType.Right, true);
+		Assert.Equal("brake True;left True;left False;right True;", sHeld);
+	}
 }

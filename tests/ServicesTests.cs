@@ -96,21 +96,6 @@ public class ServicesTests : GameTest
 	}
 
 	/// <summary>
-	/// What the game's next start finds: no objects, the statics back to their first values, and
-	/// PlayerPrefs as the host saves them when it quits.
-	/// </summary>
-	void Restart()
-	{
-		PlayerPrefs.Save();
-		UnityHost.Reset();
-		MethodInfo resetStatics = typeof(GameTest).GetMethod("ResetStatics", BindingFlags.NonPublic | BindingFlags.Static);
-		foreach (Type type in typeof(LANROREX_StaticData).Assembly.GetTypes())
-		{
-			resetStatics.Invoke(null, new object[] { type });
-		}
-	}
-
-	/// <summary>
 	/// Frames until the server's answers have done their work.
 	/// </summary>
 	void RunUntil(Func<bool> _done)
@@ -251,6 +236,7 @@ public class ServicesTests : GameTest
 
 		Click("GUI_PopupUpdate", "BtnDownload");
 		Assert.Contains("OpenURL itms-apps://itunes.apple.com/app/id684217395", lLog);
+		Assert.Equal("market://details?id=com.lanrorex.kartrace", LANROREX_StaticData.androidUrl);
 	}
 
 	[Fact]

@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => a * d;
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-		// Unity compares vectors approximately (within 1e-5 of squared distance).
+		// Unity compares vectors approximately: equal when closer than 1e-5.
 		public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
@@ -213,6 +213,8 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Serializable, as in Unity, so Instantiate copies a script's curves.</summary>
+	[Serializable]
 	public class AnimationCurve
 	{
 		public Keyframe[] keys;

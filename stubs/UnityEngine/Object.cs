@@ -50,6 +50,8 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
+		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
+
 		public static Object FindObjectOfType(Type type)
 		{
 			Object[] all = FindObjectsOfType(type);
