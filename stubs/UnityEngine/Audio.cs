@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's audio: AudioSource, AudioClip and AudioListener hold their values and nothing is
-// heard; isPlaying follows Play, Stop and Pause.
+// heard; isPlaying follows Play, Stop and Pause, and Play starts the clip from its beginning.
 namespace UnityEngine
 {
 	public class AudioClip : Object
@@ -15,7 +15,7 @@ namespace UnityEngine
 		public bool loop, playOnAwake = true;
 		public bool isPlaying { get; private set; }
 
-		public void Play() => isPlaying = true;
+		public void Play() { isPlaying = true; time = 0; }
 		public void Stop() { isPlaying = false; time = 0; }
 		public void Pause() => isPlaying = false;
 	}
