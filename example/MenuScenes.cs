@@ -62,6 +62,7 @@ public static class MenuScenes
 		GameObject cam = Child(root, "Camera");
 		cam.tag = "GUICamera";
 		cam.AddComponent<Camera>();
+		cam.transform.localScale = Vector3.one;
 		menu.goRoot = root;
 
 		GameObject fade = UnityHost.CreatePrefab("FadeToBlack");

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Follows its kart along the circuit: ProgressDistance is how far along the route the kart has
 /// come, lap after lap. A kart without an enabled KartController is an AI kart, which this drives
-/// itself, full throttle towards the route point lookAhead beyond its progress.
+/// itself, full throttle towards the route point fLookAhead beyond its progress.
 /// </summary>
 public class WaypointProgressTrackerRace : MonoBehaviour
 {
@@ -12,7 +12,7 @@ public class WaypointProgressTrackerRace : MonoBehaviour
 	/// <summary>
 	/// How far beyond its progress along the route an AI kart aims.
 	/// </summary>
-	public float lookAhead = 10f;
+	public float fLookAhead = 10f;
 	/// <summary>
 	/// An AI kart steers fully once its aim is this many degrees off its heading.
 	/// </summary>
@@ -60,7 +60,7 @@ public class WaypointProgressTrackerRace : MonoBehaviour
 			return;
 		}
 		// The sine of the angle to the aim, from the aim's place in the kart's own frame.
-		Vector3 vAim = transform.InverseTransformPoint(circuit.GetRoutePoint(fProgressDistance + lookAhead).position);
+		Vector3 vAim = transform.InverseTransformPoint(circuit.GetRoutePoint(fProgressDistance + fLookAhead).position);
 		float fSine = vAim.magnitude > 0f ? vAim.x / vAim.magnitude : 0f;
 		scrptCar.Move(fSine / Mathf.Sin(fFullSteerAngle * Mathf.Deg2Rad), 1f);
 	}

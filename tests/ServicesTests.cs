@@ -236,7 +236,7 @@ public class ServicesTests : GameTest
 
 		Click("GUI_PopupUpdate", "BtnDownload");
 		Assert.Contains("OpenURL itms-apps://itunes.apple.com/app/id684217395", lLog);
-		Assert.Equal("market://details?id=com.lanrorex.kartrace", LANROREX_StaticData.androidUrl);
+		Assert.Equal("market://details?id=com.example.kartrace", LANROREX_StaticData.androidUrl);
 	}
 
 	[Fact]
