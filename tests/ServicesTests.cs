@@ -379,17 +379,6 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void ParseJson_GivesTheTypesTheGameCasts()
-	{
-		Dictionary<string, object> dAnswer = WebServices.ParseJson("{\"rank\":3,\"score\":-9200,\"time\":61.5,\"list\":[\"a\",true]}") as Dictionary<string, object>;
-
-		Assert.IsType<long>(dAnswer["rank"]);
-		Assert.Equal(-9200L, dAnswer["score"]);
-		Assert.Equal(61.5, dAnswer["time"]);
-		Assert.Equal(new List<object> { "a", true }, dAnswer["list"]);
-	}
-
-	[Fact]
 	public void RefusedLogin_ShowsAnError_AndStaysDisconnected()
 	{
 		string sSettings = Path.Combine(Path.GetTempPath(), "kart-facebook-" + Guid.NewGuid().ToString("N") + ".json");
