@@ -35,8 +35,7 @@ public static class RaceScenes
 		// Started without the Main scene (LevelDesign, the host's command line): its launcher comes too.
 		if (LANROREX_StaticData.GetCurSelectedDifficulty() == null)
 		{
-			GameObject goLauncher = new GameObject("Launcher");
-			goLauncher.AddComponent<TWEAK_Launcher>().configReader = goLauncher.AddComponent<ConfigReader>();
+			ServiceScenes.AddLauncher();
 		}
 		new GameObject("RaceSelection").AddComponent<RaceSelection>().sScene = _sScene;
 

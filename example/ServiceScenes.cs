@@ -14,13 +14,21 @@ public static class ServiceScenes
 	{
 		UnityHost.RegisterScene("Main", () =>
 		{
-			GameObject launcher = new GameObject("Launcher");
-			launcher.AddComponent<TWEAK_Launcher>().configReader = launcher.AddComponent<ConfigReader>();
+			AddLauncher();
 			new GameObject("RegisterDevice").AddComponent<RegisterDevice>();
 			new GameObject("WebServices").AddComponent<WebServices>();
 			MenuScenes.AddMainMenu();
 		});
 		UnityHost.RegisterScene("TestSave", () => new GameObject("TestSave").AddComponent<TestSave>());
+	}
+
+	/// <summary>
+	/// The launcher with its ConfigReader on the same object.
+	/// </summary>
+	public static void AddLauncher()
+	{
+		GameObject goLauncher = new GameObject("Launcher");
+		goLauncher.AddComponent<TWEAK_Launcher>().configReader = goLauncher.AddComponent<ConfigReader>();
 	}
 
 	/// <summary>
