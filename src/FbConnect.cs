@@ -30,7 +30,8 @@ public class FbConnect
 
 	/// <summary>
 	/// A refused or failed login leaves the status as it was. Otherwise the profile is saved, the
-	/// server learns the player's friends and every ranking of every track is asked.
+	/// server learns the player's friends and every ranking of every track is asked; the connected
+	/// status and the result follow their answers.
 	/// </summary>
 	private static void OnLogIn(FbLogIn _logIn)
 	{
@@ -53,14 +54,18 @@ public class FbConnect
 			lFriendIds.Add(friend.id);
 		}
 		WebServices.Instance.RegisterPlayer(lFriendIds);
-		LANROREX_StaticData.SetFacebookConnectStatus(true);
 		foreach (string sTrackId in LANROREX_StaticData.GetAllTracks().Keys)
 		{
 			WebServices.Instance.GetGeneralRanking(sTrackId);
 			WebServices.Instance.GetFriendRanking(sTrackId);
 			WebServices.Instance.GetUserRanking(sTrackId);
 		}
-		LANROREX_StaticData.FbConnectResult(new FbError("SUCCESS", "FB_CONNECT_RESULT_SUCCESS"));
+		// As TWEAK_StaticDataTester does: the rankings first, then the status, then the result.
+		WebServices.Instance.AfterCalls(delegate
+		{
+			LANROREX_StaticData.SetFacebookConnectStatus(true);
+			LANROREX_StaticData.FbConnectResult(new FbError("SUCCESS", "FB_CONNECT_RESULT_SUCCESS"));
+		});
 	}
 	#endregion
 

@@ -146,6 +146,20 @@ namespace RestKitAPI
 		}
 
 		/// <summary>
+		/// Hands _step to the game loop after the answers of every call asked before it.
+		/// </summary>
+		public void AfterCalls(Action _step)
+		{
+			tLastCall = tLastCall.ContinueWith(delegate(Task _previous)
+			{
+				lock (qAnswers)
+				{
+					qAnswers.Enqueue(_step);
+				}
+			});
+		}
+
+		/// <summary>
 		/// Queues one call after the previous one. The answer, read as JSON, goes to _onAnswer on the
 		/// game loop; a failed call is only logged.
 		/// </summary>

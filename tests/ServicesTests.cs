@@ -180,34 +180,36 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void Connect_FromTheAskPopup_ShowsTheResult_ThenTheGeneralRanking_AndFriendsBesideTheRacePage()
+	public void Connect_FromTheRacePage_ShowsTheFriendsBesideIt_WithTheResult_ThenTheGeneralRanking()
 	{
 		StartMain();
 		Click("GUI_PopupUpdate", "BtnBackClicked");
 		Run(1f);
-		Click("GUI_Home", "RankingClicked");
+		Click("GUI_Home", "RaceClicked");
 		Run(1f);
 
-		Click("GUI_AskForFBConnect", "BtnFBConnectClicked");
+		// The status and the result come after the rankings, so the panel opens with the friends.
+		Click("GUI_StartRace", "FacebookConnectClicked");
+		RunUntil(() => LANROREX_StaticData.GetFacebookStatus());
+		Assert.NotNull(LANROREX_StaticData.GetPlayerGeneral("TRACK_5", "100001"));
 		Run(1f);
-		Assert.Contains("You are connected to Facebook.", Show());
+		string sRacePage = Show();
+		Assert.Contains("You are connected to Facebook.", sRacePage);
 		Assert.Equal("Alex", SaveDataManager.ProfileFacebook.first_name);
-		RunUntil(() => LANROREX_StaticData.GetPlayer("TRACK_5", "100002") != null && LANROREX_StaticData.GetPlayerGeneral("TRACK_5", "100001") != null);
+		Assert.Contains("[GUI_FacebookRanking]", sRacePage);
+		Assert.Contains("Julie Bernard", sRacePage);
+		Assert.DoesNotContain("Sam Lee", sRacePage);
+
 		Click("GUI_PopupFBConnectResult", "BtnOKClicked");
+		Run(1f);
+		Click("GUI_StartRace", "BtnBackClicked");
+		Run(1f);
+		Click("GUI_Home", "RankingClicked");
 		Run(1f);
 		string sRanking = Show();
 		Assert.Contains("[GUI_Ranking]", sRanking);
 		Assert.Contains("Sam Lee", sRanking);
 		Assert.Contains("Alex Martin", sRanking);
-
-		Click("GUI_Ranking", "BtnBackClicked");
-		Run(1f);
-		Click("GUI_Home", "RaceClicked");
-		Run(1f);
-		string sRacePage = Show();
-		Assert.Contains("[GUI_FacebookRanking]", sRacePage);
-		Assert.Contains("Julie Bernard", sRacePage);
-		Assert.DoesNotContain("Sam Lee", sRacePage);
 	}
 
 	[Fact]
