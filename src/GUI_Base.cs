@@ -280,9 +280,8 @@ public class GUI_Base : MonoBehaviour
 	/// </summary>
 	protected void DeActivateAllButtons( bool _b)
 	{
-		// Without includeInactive, buttons that are already hidden are not found and stay as they
-		// are.
-		UIButton[] tBoutons = gameObject.GetComponentsInChildren< UIButton >();
+		// Hidden buttons are included, so a later call with true shows them again.
+		UIButton[] tBoutons = gameObject.GetComponentsInChildren< UIButton >( true );
 		
 		foreach( UIButton ancBoutton in tBoutons )
 		{

@@ -55,7 +55,7 @@ public class GUI_Help : GUI_Base
 		leftZone.SetActive(false);
 		rightZone.SetActive(false);
 		brakeZone.SetActive(false);
-		StartCoroutine( Step() );
+		StartCoroutine( "Step" );
 	}
 	/// <summary>
 	/// One cycle is four steps of timeStep each (12 s with the default of 3), and the cycle then
@@ -84,12 +84,11 @@ public class GUI_Help : GUI_Base
 		yield return new WaitForSeconds(timeStep);
 		brakeZone.SetActive(false);
 		texts[n].SetActive(false);
-		// Each new cycle is started by the call instead of by name.
-		StartCoroutine( Step() );
+		// Each new cycle is started by name, so OnDisable can stop it.
+		StartCoroutine( "Step" );
 	}
 	private void OnDisable() {
-		// Stopping by name does not reach coroutines started by call; Unity stops them anyway when
-		// the object is deactivated.
+		// Stops the cycle also when only this component is disabled; OnEnable starts it again.
 		StopCoroutine( "Step" );
 	}
 	#endregion

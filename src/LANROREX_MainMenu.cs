@@ -324,10 +324,12 @@ public class LANROREX_MainMenu : LANROREX_BaseMenu {
 
   // ASK FOR FB
   private void OnAskForFbBack(System.Object _sender) {
-    // Back re-enables the bars and returns to home without attempting to link.
+    // Back re-enables the bars and returns to home without attempting to link; the screen that
+    // asked for the link is no longer awaited.
     DisableGuisForPopup(false);    
     scrptAskForFBConnect.HideGUITweenToRight();
     scrptCurGUI   = scrptGUIHome;
+    scrptAwaitingGUI = null;
   }
 
   private void OnAskForFbConnect(System.Object _sender) {
@@ -437,6 +439,7 @@ public class LANROREX_MainMenu : LANROREX_BaseMenu {
     DestroyGUI(scrptGUIHelp);
     DestroyGUI(scrptGUIFacebookRanking);
     DestroyGUI(scrptGUIFbConnectResult);
+    DestroyGUI(scrptGUIPopupUpdate);
 
     LANROREX_StaticData.evtFacebookStatusChanged -= OnFacebookConnectStatusChanged;
     LANROREX_StaticData.evtFbConnectResult -= OnFbConnectResult;

@@ -69,9 +69,8 @@ public class LANROREX_StaticData : MonoBehaviour
 	/// </summary>
 	static Dictionary<string, Dictionary<string, StaticDataCollection.PlayerTrackInfo>> dPlayerInfosGeneralByTrack;
 	/// <summary>
-	/// Scene names keyed by difficulty, then mode, then track id. Starts null and is only created
-	/// by CheckDictionariesAreCreated, so AddScene throws until some track, player or difficulty
-	/// method has run first.
+	/// Scene names keyed by difficulty, then mode, then track id. Starts null and is created by
+	/// CheckDictionariesAreCreated, which AddScene calls first.
 	/// </summary>
 	static Dictionary<string, Dictionary<string, Dictionary<string, string>>> dSceneNames = null; 
 	static bool bIsFacebookConnected;
@@ -145,6 +144,7 @@ public class LANROREX_StaticData : MonoBehaviour
 	/// </summary>
 	public static void AddScene(string _sDifficulty, string _sMode, string _sTrackId, string _sSceneName)
 	{
+		CheckDictionariesAreCreated();
 		if (dSceneNames.ContainsKey(_sDifficulty))
 		{
 			if (!dSceneNames[_sDifficulty].ContainsKey(_sMode))
@@ -440,6 +440,7 @@ public class LANROREX_StaticData : MonoBehaviour
 	public static StaticDataCollection.PlayerTrackInfo AddPlayerGeneral(string _sTrackId, float _fTrackBestLap, float _fTrackBestRace, string _sPlayerId, string _sPlayerName, string _sProfilImgUrl, int _iRank, int _iPodiumBeginner, int _iPodiumProfessional, int _iPodiumExpert)
 	{
 		StaticDataCollection.PlayerTrackInfo playerInfo = new StaticDataCollection.PlayerTrackInfo(_sTrackId, _fTrackBestLap, _fTrackBestRace, _sPlayerId, _sPlayerName, _sProfilImgUrl, _iRank, _iPodiumBeginner, _iPodiumProfessional, _iPodiumExpert);
+		CheckDictionariesAreCreated();
 		AddPlayer(playerInfo, dPlayerInfosGeneralByTrack);
 		return playerInfo;
 	}
@@ -495,11 +496,13 @@ public class LANROREX_StaticData : MonoBehaviour
 
 	public static bool DeletePlayer(StaticDataCollection.PlayerTrackInfo _playerTrackInfo)
 	{
+		CheckDictionariesAreCreated();
 		return DeletePlayer(_playerTrackInfo, dPlayerInfosByTrack);
 	}
 	
 	public static bool DeletePlayerGeneral(StaticDataCollection.PlayerTrackInfo _playerTrackInfo)
 	{
+		CheckDictionariesAreCreated();
 		return DeletePlayer(_playerTrackInfo, dPlayerInfosGeneralByTrack);
 	}
 

@@ -31,6 +31,7 @@ public class ResPawn : MonoBehaviour
             // The coroutines are started by name so they can be stopped by name here.
             StopCoroutine("waitAndRespawn");
             StopCoroutine("blink");
+            _blinkCount = 0;
         }
         _isRespawning = true;
         StartCoroutine("waitAndRespawn");

@@ -118,8 +118,6 @@ public class TWEAK_FadeToBlack : IgnoreTimeScale
 			
 			textureColor.a = fCur;
 			guiTexture.color = textureColor;
-			
-			fDuration -= Time.deltaTime;
 		} 
 		else if (iPhase != 0) 
 		{

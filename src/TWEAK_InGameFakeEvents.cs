@@ -154,5 +154,6 @@ public class TWEAK_InGameFakeEvents : MonoBehaviour
 		LANROREX_StaticData.evtMenuAskForUnPause -= OnMenuAskForUnPause;
 		LANROREX_StaticData.evtMenuAskForGoToRaceMode -= OnMenuAskForGoToRaceMode;
 		LANROREX_StaticData.evtMenuAskForShare -= OnAskForShare;
+		LANROREX_StaticData.evtBtnBrake -= OnBtnBrake;
 	}
 }

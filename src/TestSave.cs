@@ -8,11 +8,13 @@ public class TestSave : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {        
-        // Expects a saved profile and a result for track "tid". Without them, Start throws
-        // NullReferenceException or KeyNotFoundException.
+        // Prints the saved profile's first name and the best lap of track "tid", each only if
+        // saved.
         SaveDataManager.LoadFromPlayerPrefs();
-        Debug.Log(SaveDataManager.ProfileFacebook.first_name);
-        Debug.Log(SaveDataManager.TrackResults["tid"].bestLap);
+        if (SaveDataManager.ProfileFacebook != null)
+            Debug.Log(SaveDataManager.ProfileFacebook.first_name);
+        if (SaveDataManager.TrackResults.ContainsKey("tid"))
+            Debug.Log(SaveDataManager.TrackResults["tid"].bestLap);
     }
 	
 	// Update is called once per frame

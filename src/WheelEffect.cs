@@ -17,7 +17,7 @@ public class WheelEffect : MonoBehaviour {
 		Debug.Log("current forward stiffness:"+wheel.forwardFriction.stiffness);
 	}
 
-	void onCollisionEnter(Collision coll)
+	void OnCollisionEnter(Collision coll)
 	{
 		Debug.Log("collisions");
 	}

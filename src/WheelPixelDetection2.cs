@@ -7,7 +7,7 @@ using UnityEngine;
 public class WheelPixelDetection2 : MonoBehaviour {
 
 	public Texture2D navMap;
-	private int groundType;
+	private int groundType=-1;
 	public Rect screenLimit;
 	public WheelCollider wheelCollider;
 	public float normalSideStifness=1f;

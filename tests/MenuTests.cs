@@ -161,6 +161,33 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void RankingLeftAtTheConnectQuestionIsNotOpenedByALaterConnect()
+	{
+		StartMenu();
+		Click("GUI_Home", "RankingClicked");
+		Run(1f);
+		Click("GUI_AskForFBConnect", "BtnBackClicked");
+		Run(1f);
+		Connect("GUI_Home", "FacebookConnectClicked");
+		Click("GUI_PopupFBConnectResult", "BtnOKClicked");
+		Run(1f);
+		Assert.Null(Find<GUI_Ranking>());
+		Click("GUI_Home", "NextTrack");
+	}
+
+	[Fact]
+	public void SceneAndPlayerTablesAreMadeByWhicheverCallComesFirst()
+	{
+		LANROREX_StaticData.AddScene("beginner", "race", "TRACK_1", "MonacoB");
+		Assert.Equal("MonacoB", LANROREX_StaticData.GetSceneName("beginner", "race", "TRACK_1"));
+		Restart();
+		Assert.False(LANROREX_StaticData.DeletePlayer(new PlayerTrackInfo("TRACK_1", 0f, 0f, "player", "Moi", "", 0, 0, 0, 0)));
+		Restart();
+		LANROREX_StaticData.AddPlayerGeneral("TRACK_1", 0f, 0f, "player", "Moi", "", 0, 0, 0, 0);
+		Assert.NotNull(LANROREX_StaticData.GetPlayerGeneral("TRACK_1", "player"));
+	}
+
+	[Fact]
 	public void FriendsPanelComesBesideTheRacePageOnceConnected()
 	{
 		StartMenu();
@@ -271,12 +298,12 @@ public class MenuTests : GameTest
 		menu.FadeToBlack(1f, 1f, 1f);
 		TWEAK_FadeToBlack fade = Find<TWEAK_FadeToBlack>();
 		Run(0.25f);
-		Assert.InRange(fade.guiTexture.color.a, 0.05f, 0.95f);
+		Assert.InRange(fade.guiTexture.color.a, 0.2f, 0.3f);
 		Run(1f);
 		Assert.Equal(1f, fade.guiTexture.color.a);
-		Run(0.5f);
-		Assert.InRange(fade.guiTexture.color.a, 0.05f, 0.95f);
-		Run(1.5f);
+		Run(1f);
+		Assert.InRange(fade.guiTexture.color.a, 0.65f, 0.85f);
+		Run(1f);
 		Assert.Null(Find<TWEAK_FadeToBlack>());
 	}
 
