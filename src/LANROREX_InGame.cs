@@ -46,7 +46,7 @@ public class LANROREX_InGame : LANROREX_BaseMenu
 		if (tmpGo == null)
 		{
 			scrptGUIBg = scrptGUIBgPrefab.CreateGUI(scrptGUIBg) as GUI_Bg;
-			scrptGUIBg.InitGUI(camCameraGui, true, 1, scrptRoot, (LANROREX_BaseMenu)this);
+			scrptGUIBg.InitGUI(camCameraGui, true, 1, scrptRoot, this);
 		}
 		else
 		{
@@ -57,7 +57,7 @@ public class LANROREX_InGame : LANROREX_BaseMenu
 		if (tmpGo == null)
 		{
 			scrptGUILoading = scrptGUILoadingPrefab.CreateGUI(scrptGUILoading) as GUI_Loading;
-			scrptGUILoading.InitGUI(camCameraGui, true, 1, scrptRoot, (LANROREX_BaseMenu)this);
+			scrptGUILoading.InitGUI(camCameraGui, true, 1, scrptRoot, this);
 		}
 		else
 		{
@@ -65,53 +65,53 @@ public class LANROREX_InGame : LANROREX_BaseMenu
 		}
 		
 		scrptGUIIngame = scrptGUIIngamePrefab.CreateGUI(scrptGUIIngame) as GUI_InGame;
-		scrptGUIIngame.InitGUI(camCameraGui, true, 1, scrptRoot, (LANROREX_BaseMenu)this);
+		scrptGUIIngame.InitGUI(camCameraGui, true, 1, scrptRoot, this);
 		
 		scrptGUIPause = scrptGUIPausePrefab.CreateGUI(scrptGUIPause) as GUI_Pause;
-		scrptGUIPause.InitGUI(camCameraGui, true, 1, scrptRoot, (LANROREX_BaseMenu)this);
+		scrptGUIPause.InitGUI(camCameraGui, true, 1, scrptRoot, this);
 		
 		// Any mode other than "race" is treated as training.
 		if (LANROREX_StaticData.curSelectedMode == "race")
 		{
 			scrptGUIPopupNewRecord = scrptGUIPopupNewRecordPrefab.CreateGUI(scrptGUIPopupNewRecord) as GUI_PopupNewRecord;
-			scrptGUIPopupNewRecord.InitGUI(camCameraGui, true, 1, scrptRoot, (LANROREX_BaseMenu)this);
+			scrptGUIPopupNewRecord.InitGUI(camCameraGui, true, 1, scrptRoot, this);
 			
 			scprtGUIPopupWin = scprtGUIPopupWinPrefab.CreateGUI(scprtGUIPopupWin) as GUI_PopupWin;
-			scprtGUIPopupWin.InitGUI(camCameraGui, true, 1, scrptRoot, (LANROREX_BaseMenu)this);
+			scprtGUIPopupWin.InitGUI(camCameraGui, true, 1, scrptRoot, this);
 			
 			scrptGUIRaceEnd = scrptGUIRaceEndPrefab.CreateGUI(scrptGUIRaceEnd) as GUI_RaceEnd;
-			scrptGUIRaceEnd.InitGUI(camCameraGui, true, 1, scrptRoot, (LANROREX_BaseMenu)this);
+			scrptGUIRaceEnd.InitGUI(camCameraGui, true, 1, scrptRoot, this);
 			
-			scrptGUIRaceEnd.evtBtnEndClicked += new ButtonHandler(OnRaceEndEnd);
-			scrptGUIRaceEnd.evtBtnShareClicked += new ButtonHandler(OnRaceEndShare);
-			scrptGUIRaceEnd.evtBtnTryAgainClicked += new ButtonHandler(OnRaceTryAgain);
+			scrptGUIRaceEnd.evtBtnEndClicked += OnRaceEndEnd;
+			scrptGUIRaceEnd.evtBtnShareClicked += OnRaceEndShare;
+			scrptGUIRaceEnd.evtBtnTryAgainClicked += OnRaceTryAgain;
 			
-			scrptGUIPopupNewRecord.evtBtnNextClicked += new ButtonHandler(OnPopupNewRecordNext);
-			scrptGUIPopupNewRecord.evtBtnShareClicked += new ButtonHandler(OnPopupNewRecordShare);
+			scrptGUIPopupNewRecord.evtBtnNextClicked += OnPopupNewRecordNext;
+			scrptGUIPopupNewRecord.evtBtnShareClicked += OnPopupNewRecordShare;
 			
-			scprtGUIPopupWin.evtBtnNextClicked += new ButtonHandler(OnPopupWinNext);
-			scprtGUIPopupWin.evtBtnShareClicked += new ButtonHandler(OnPopupWinShare);
+			scprtGUIPopupWin.evtBtnNextClicked += OnPopupWinNext;
+			scprtGUIPopupWin.evtBtnShareClicked += OnPopupWinShare;
 		}
 		else
 		{
 			scrptGUITrainingEnd = scrptGUITrainingEndPrefab.CreateGUI(scrptGUITrainingEnd) as GUI_TrainingEnd;
-			scrptGUITrainingEnd.InitGUI(camCameraGui, true, 1, scrptRoot, (LANROREX_BaseMenu)this);
+			scrptGUITrainingEnd.InitGUI(camCameraGui, true, 1, scrptRoot, this);
 			
-			scrptGUITrainingEnd.evtBtnEndClicked += new ButtonHandler(OnTrainingEnd);
-			scrptGUITrainingEnd.evtBtnRaceClicked += new ButtonHandler(OnTrainingRace);
-			scrptGUITrainingEnd.evtBtnShareClicked += new ButtonHandler(OnTrainingShare);
-			scrptGUITrainingEnd.evtBtnTryAgainClicked += new ButtonHandler(OnTrainingTryAgain);
+			scrptGUITrainingEnd.evtBtnEndClicked += OnTrainingEnd;
+			scrptGUITrainingEnd.evtBtnRaceClicked += OnTrainingRace;
+			scrptGUITrainingEnd.evtBtnShareClicked += OnTrainingShare;
+			scrptGUITrainingEnd.evtBtnTryAgainClicked += OnTrainingTryAgain;
 		}
 		
-		scrptGUIIngame.evtBtnPauseClicked += new ButtonHandler(OnInGamePause);
+		scrptGUIIngame.evtBtnPauseClicked += OnInGamePause;
 		
-		scrptGUIIngame.evtBtnLeftClicked += new ButtonHandler(OnBtnLeftInGame);
-		scrptGUIIngame.evtBtnRightClicked += new ButtonHandler(OnBtnRightInGame);
-		scrptGUIIngame.evtBtnBrakeClicked += new ButtonHandler(OnBtnBrakeInGame);
+		scrptGUIIngame.evtBtnLeftClicked += OnBtnLeftInGame;
+		scrptGUIIngame.evtBtnRightClicked += OnBtnRightInGame;
+		scrptGUIIngame.evtBtnBrakeClicked += OnBtnBrakeInGame;
 		
-		scrptGUIPause.evtBtnEndClicked += new ButtonHandler(OnPauseEnd);
-		scrptGUIPause.evtBtnResumeClicked += new ButtonHandler(OnPauseResume);
-		scrptGUIPause.evtBtnRestartClicked += new ButtonHandler(OnPauseRestart);
+		scrptGUIPause.evtBtnEndClicked += OnPauseEnd;
+		scrptGUIPause.evtBtnResumeClicked += OnPauseResume;
+		scrptGUIPause.evtBtnRestartClicked += OnPauseRestart;
 		
 		// Signals readiness last, after every screen exists and every button handler is attached.
 		LANROREX_StaticData.MenuInGameReady();
@@ -310,7 +310,7 @@ public class LANROREX_InGame : LANROREX_BaseMenu
 	{
 		scrptGUIIngame.DisableButtons();
 		
-		scrptGUIPause.ShowGUITween((GUI_Base)scrptGUIIngame, 1);
+		scrptGUIPause.ShowGUITween(scrptGUIIngame, 1);
 		scprtGUICurrent = scrptGUIPause;
 	}
 	
@@ -346,7 +346,7 @@ public class LANROREX_InGame : LANROREX_BaseMenu
 		scprtGUICurrent.HideGUITweenToRight();
 		
 		scrptGUIBg.ShowGUITween(null, -1);
-		scrptGUILoading.SetLevelNameToLoad(LANROREX_StaticData.GetSceneName(LANROREX_StaticData.GetCurSelectedDifficulty().sDifficulty, ("race"), LANROREX_StaticData.GetCurSelectectedTrack().sTrackId));
+		scrptGUILoading.SetLevelNameToLoad(LANROREX_StaticData.GetSceneName(LANROREX_StaticData.GetCurSelectedDifficulty().sDifficulty, "race", LANROREX_StaticData.GetCurSelectectedTrack().sTrackId));
 		scrptGUILoading.ShowGUITween(null, -1);
 	}
 	#endregion
