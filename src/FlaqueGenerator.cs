@@ -38,8 +38,7 @@ public class FlaqueGenerator : MonoBehaviour {
 			for(int i=0;i<lap;i++){
 				// Range upper bound is exclusive: 0..flaquesInZone-1, so a zone needs
 				// flaquesInZone children for every index to be reachable.
-				int rand = Random.Range( 0, flaquesInZone);
-				indexes[i]=rand;
+				indexes[i]=Random.Range( 0, flaquesInZone);
 			}
 			int j=0;
 			foreach(Transform t2 in t){

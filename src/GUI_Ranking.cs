@@ -119,7 +119,7 @@ public class GUI_Ranking : GUI_Base
             Vector3 offset2 = new Vector3(0, 80, 0);
             foreach (StaticDataCollection.PlayerTrackInfo player in tPlayersSortedByRank)
             {
-                GUI_CellFacebook scrptNewCellFacebook = ((GameObject)(GameObject.Instantiate(scrptCellFacebookPrefab.gameObject))).GetComponent<GUI_CellFacebook>();
+                GUI_CellFacebook scrptNewCellFacebook = ((GameObject)GameObject.Instantiate(scrptCellFacebookPrefab.gameObject)).GetComponent<GUI_CellFacebook>();
 
                 scrptNewCellFacebook.transform.parent = scrptGrid.transform;
                 scrptNewCellFacebook.transform.localScale = Vector3.one;

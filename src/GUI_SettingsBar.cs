@@ -17,7 +17,7 @@ public class GUI_SettingsBar : GUI_Base
     {
         // Flips the stored flag (default 1, on), then sends the new value and updates the icon.
         PlayerPrefs.SetInt("soundIsActive", PlayerPrefs.GetInt("soundIsActive", 1) == 1 ? 0 : 1);
-        LANROREX_StaticData.MenuAskForSoundStateChange(PlayerPrefs.GetInt("soundIsActive", 1) == 1 ? true : false);
+        LANROREX_StaticData.MenuAskForSoundStateChange(PlayerPrefs.GetInt("soundIsActive", 1) == 1);
         scrptBtnSoundTextureHandler.UpdateTexture();
     }
 

@@ -140,9 +140,7 @@ public class LANROREX_StaticFunctions : MonoBehaviour
 	/// </summary>
 	public static int ComputeScreenType()
 	{
-		int iValue = Screen.height;
-		
-		if (iValue < 900)
+		if (Screen.height < 900)
 		{
 			return 0;
 		}

@@ -24,35 +24,31 @@ public class LevelDesignSwitcher : MonoBehaviour {
 
         for(int i = 0; i < circuitsName.Length; i++)
         {
-            int posX2 = posX;
-            int posY2 = posY;
-
-            int posY3 = posY2 + heightButton + 10;
+            int posYRace = posY + heightButton + 10;
 
             for (int j = 0; j < difficultyName.Length; j++)
             {
                 // The scene name must match a level in the build exactly, e.g. "MonacoB" or
                 // "Monaco TrainingB".
                 string name = circuitsName[i] + difficultyName[j];
-                if (GUI.Button(new Rect(posX2, posY3, widthButton, heightButton), name))
+                if (GUI.Button(new Rect(posX, posYRace, widthButton, heightButton), name))
                 {
                     Application.LoadLevel(name);
                 }
-                posY3 += heightButton + 20;
+                posYRace += heightButton + 20;
 
             }
 
-            int posX4 = posX;
-            int posY4 = posY3;
+            int posYTraining = posYRace;
 
             for (int j = 0; j < difficultyName.Length; j++)
             {
                 string name = circuitsName[i] + " Training" + difficultyName[j];
-                if (GUI.Button(new Rect(posX4, posY4, widthButton, heightButton), name))
+                if (GUI.Button(new Rect(posX, posYTraining, widthButton, heightButton), name))
                 {
                     Application.LoadLevel(name);
                 }
-                posY4 += heightButton + 20;
+                posYTraining += heightButton + 20;
             }
 
             posX += widthButton + 20;

@@ -37,7 +37,6 @@ public class TWEAK_Launcher : MonoBehaviour
 			LANROREX_StaticData.AddDifficulty("professional", true);
 			// Expert starts unavailable; the other two start available.
 			LANROREX_StaticData.AddDifficulty("expert", false);
-			System.Collections.Generic.List<StaticDataCollection.Difficulty> difficulties = LANROREX_StaticData.GetAllDifficulties();
 			// add the available scenes name
 			LANROREX_StaticData.AddTrack("TRACK_1", true, 4);
 			// Each track needs six scenes, training and race for each difficulty. The difficulty
