@@ -6,10 +6,10 @@ public class FlaqueGenerator : MonoBehaviour {
 	public GameObject flaques;
 	public int flaquesInZone=15;
 	void Awake(){
-		foreach(Transform t in flaques.transform){
-			foreach(Transform t2 in t){
+		foreach(Transform zone in flaques.transform){
+			foreach(Transform flaque in zone){
 				Debug.Log("masquer");
-				t2.gameObject.SetActive(false);
+				flaque.gameObject.SetActive(false);
 			}
 		}
 	}
@@ -30,7 +30,7 @@ public class FlaqueGenerator : MonoBehaviour {
 		StartCoroutine(PopFlaque(lap));
 	}
 	private IEnumerator PopFlaque(int lap){
-		foreach(Transform t in flaques.transform){
+		foreach(Transform zone in flaques.transform){
 			// Indexes are drawn independently, so two can coincide and a zone may show fewer
 			// puddles.
 			int[] indexes=new int[lap];
@@ -41,19 +41,19 @@ public class FlaqueGenerator : MonoBehaviour {
 				indexes[i]=Random.Range( 0, flaquesInZone);
 			}
 			int j=0;
-			foreach(Transform t2 in t){
+			foreach(Transform flaque in zone){
 
 				for(int i=0;i<indexes.Length;i++){
 					Debug.Log("rand:"+indexes[i]);
 					Debug.Log("j:"+j);
 
 					if(indexes[i]==j){
-						Debug.Log("found:"+t2);
-						t2.gameObject.SetActive(true);
+						Debug.Log("found:"+flaque);
+						flaque.gameObject.SetActive(true);
 
 						break;
 					}
-					t2.gameObject.SetActive(false);
+					flaque.gameObject.SetActive(false);
 					// Spreads the work across frames.
 					yield return null;
 

@@ -73,12 +73,11 @@ GUI_InGame : GUI_Base
     private Rect GetTransformScreenRect(Transform _trsf)
     {
         Bounds transformWorldBounds = NGUIMath.CalculateAbsoluteWidgetBounds(_trsf);
-        // v1 is the top-left corner and v2 the bottom-right; in screen space y grows upward, so
-        // the height is v1.y - v2.y.
-        Vector3 v1 = curCam.WorldToScreenPoint(new Vector3(transformWorldBounds.min.x, transformWorldBounds.max.y, 0));
-        Vector3 v2 = curCam.WorldToScreenPoint(new Vector3(transformWorldBounds.max.x, transformWorldBounds.min.y, 0));
+        // In screen space y grows upward, so the height is vTopLeft.y - vBottomRight.y.
+        Vector3 vTopLeft = curCam.WorldToScreenPoint(new Vector3(transformWorldBounds.min.x, transformWorldBounds.max.y, 0));
+        Vector3 vBottomRight = curCam.WorldToScreenPoint(new Vector3(transformWorldBounds.max.x, transformWorldBounds.min.y, 0));
 
-        return new Rect(v1.x, Screen.height - v1.y, v2.x - v1.x, v1.y - v2.y);
+        return new Rect(vTopLeft.x, Screen.height - vTopLeft.y, vBottomRight.x - vTopLeft.x, vTopLeft.y - vBottomRight.y);
     }
 
     // Callbacks

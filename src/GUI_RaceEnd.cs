@@ -94,7 +94,7 @@ public class GUI_RaceEnd : GUI_Base
             playersSelected[iCurIndice] = curPlayerTrackInfo;
         }
 
-        int i2 = 0;
+        int iRow = 0;
         foreach (StaticDataCollection.PlayerTrackInfo playerTrackInfo in playersSelected)
         {
             if (playerTrackInfo != null)
@@ -102,24 +102,24 @@ public class GUI_RaceEnd : GUI_Base
                 // Names over 19 characters are cut to 19 and followed by "...".
                 if (playerTrackInfo.sPlayerName.Length > 19)
                 {
-                    tLblNames[i2].text = playerTrackInfo.sPlayerName.Substring(0, 19) + "...";
+                    tLblNames[iRow].text = playerTrackInfo.sPlayerName.Substring(0, 19) + "...";
                 }
                 else
                 {
-                    tLblNames[i2].text = playerTrackInfo.sPlayerName;
+                    tLblNames[iRow].text = playerTrackInfo.sPlayerName;
                 }
 
-                tLblBestLaps[i2].text = LANROREX_StaticFunctions.SecondsToFormatedString(playerTrackInfo.fTrackBestLap);
-                tLblBestTimes[i2].text = LANROREX_StaticFunctions.SecondsToFormatedString(playerTrackInfo.fTrackBestRace);
+                tLblBestLaps[iRow].text = LANROREX_StaticFunctions.SecondsToFormatedString(playerTrackInfo.fTrackBestLap);
+                tLblBestTimes[iRow].text = LANROREX_StaticFunctions.SecondsToFormatedString(playerTrackInfo.fTrackBestRace);
             }
             else
             {
-                tLblNames[i2].text = string.Empty;
-                tLblBestLaps[i2].text = string.Empty;
-                tLblBestTimes[i2].text = string.Empty;
+                tLblNames[iRow].text = string.Empty;
+                tLblBestLaps[iRow].text = string.Empty;
+                tLblBestTimes[iRow].text = string.Empty;
             }
 
-            i2++;
+            iRow++;
         }
     }
 

@@ -115,8 +115,8 @@ public class GUI_Ranking : GUI_Base
             tscrptCells = new GUI_CellFacebook[tPlayersSortedByRank.Length];
 
             int i = 0;
-            Vector3 offset1 = new Vector3(0, -80, 0);
-            Vector3 offset2 = new Vector3(0, 80, 0);
+            Vector3 offsetDown = new Vector3(0, -80, 0);
+            Vector3 offsetUp = new Vector3(0, 80, 0);
             foreach (StaticDataCollection.PlayerTrackInfo player in tPlayersSortedByRank)
             {
                 GUI_CellFacebook scrptNewCellFacebook = ((GameObject)GameObject.Instantiate(scrptCellFacebookPrefab.gameObject)).GetComponent<GUI_CellFacebook>();
@@ -129,11 +129,11 @@ public class GUI_Ranking : GUI_Base
                 // layout.
                 if (i % 2 == 0)
                 {
-                    scrptNewCellFacebook.OffSetContent(offset2);
+                    scrptNewCellFacebook.OffSetContent(offsetUp);
                 }
                 else
                 {
-                    scrptNewCellFacebook.OffSetContent(offset1);
+                    scrptNewCellFacebook.OffSetContent(offsetDown);
                 }
 
                 tscrptCells[i] = scrptNewCellFacebook;

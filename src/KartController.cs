@@ -271,8 +271,8 @@ public class KartController : MonoBehaviour
 
         // Besides the reported button zones, the left and right thirds of the screen above the
         // bottom strip also count as steering areas.
-        Rect rectMiddle = new Rect(0,Screen.height-heightStrip- Screen.height/2, Screen.width/3, Screen.height/2);
-        Rect rectMiddle2 = new Rect(Screen.width-Screen.width/3, Screen.height - heightStrip - Screen.height / 2, Screen.width / 3, Screen.height / 2);
+        Rect rectMiddleLeft = new Rect(0,Screen.height-heightStrip- Screen.height/2, Screen.width/3, Screen.height/2);
+        Rect rectMiddleRight = new Rect(Screen.width-Screen.width/3, Screen.height - heightStrip - Screen.height / 2, Screen.width / 3, Screen.height / 2);
 
 
         // With no touches the direction resets to 0, which also clears the long-press state.
@@ -290,7 +290,7 @@ public class KartController : MonoBehaviour
             Vector2 pos = t.position;
             pos = new Vector2(pos.x, Screen.height - pos.y);
 
-            if (leftBtnZone.Contains(pos) || rectMiddle.Contains(pos))
+            if (leftBtnZone.Contains(pos) || rectMiddleLeft.Contains(pos))
             {
                 HorizontalInput(-1);
                 Debug.Log("Left");
@@ -303,7 +303,7 @@ public class KartController : MonoBehaviour
             {
                 LANROREX_StaticData.MenuCanPressButton(StaticDataCollection.ButtonType.Left, false);
 
-                if (rightBtnZone.Contains(pos) || rectMiddle2.Contains(pos))
+                if (rightBtnZone.Contains(pos) || rectMiddleRight.Contains(pos))
                 {
                     HorizontalInput(1);
                     LANROREX_StaticData.MenuCanPressButton(StaticDataCollection.ButtonType.Right, true);

@@ -50,22 +50,22 @@ public class LANROREX_MainMenu : LANROREX_BaseMenu {
 
     // A background tagged "GUI_Background" may already exist in the scene; if so, its component is
     // reused instead of building one from the prefab.
-    GameObject _go = GameObject.FindGameObjectWithTag("GUI_Background");
-    if(_go == null) {
+    GameObject _goBg = GameObject.FindGameObjectWithTag("GUI_Background");
+    if(_goBg == null) {
       scrptGUIBg = scrptGUIBgPrefab.CreateGUI(scrptGUIBg) as GUI_Bg;
       scrptGUIBg.InitGUI(camCameraGui, false, 1, scrptRoot, this);
     } else {
-      scrptGUIBg = _go.GetComponent<GUI_Bg>();
+      scrptGUIBg = _goBg.GetComponent<GUI_Bg>();
     }
 
     // The loading screen may also already exist under its tag. It is reused so OnShowMenu can hide
     // it once the menu appears.
-    GameObject _go1 = GameObject.FindGameObjectWithTag("GUI_Loading");
-    if(_go1 == null) {
+    GameObject _goLoading = GameObject.FindGameObjectWithTag("GUI_Loading");
+    if(_goLoading == null) {
       scrptGUILoading = scrptGUILoadingPrefab.CreateGUI(scrptGUILoading) as GUI_Loading;
       scrptGUILoading.InitGUI(camCameraGui, true, 1, scrptRoot, this);
     } else {
-      scrptGUILoading = _go1.GetComponent<GUI_Loading>();
+      scrptGUILoading = _goLoading.GetComponent<GUI_Loading>();
     }
 
 

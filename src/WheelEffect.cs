@@ -31,12 +31,12 @@ public class WheelEffect : MonoBehaviour {
 			Debug.Log("GRAAAASSSSS");
 			// WheelFrictionCurve is a struct, so the copy is edited and assigned back; editing the
 			// property in place would not reach the collider.
-			WheelFrictionCurve wfc1=wheel.forwardFriction;
-			WheelFrictionCurve wfc2=wheel.sidewaysFriction;
-			wfc2.stiffness=grassSideStiffness;
-			wfc1.stiffness=grassFwdStiffness;
-			wheel.forwardFriction=wfc1;
-			wheel.sidewaysFriction=wfc2;
+			WheelFrictionCurve forwardFriction=wheel.forwardFriction;
+			WheelFrictionCurve sidewaysFriction=wheel.sidewaysFriction;
+			sidewaysFriction.stiffness=grassSideStiffness;
+			forwardFriction.stiffness=grassFwdStiffness;
+			wheel.forwardFriction=forwardFriction;
+			wheel.sidewaysFriction=sidewaysFriction;
 							
 			
 		}

@@ -37,23 +37,23 @@ public class WheelPixelDetection2 : MonoBehaviour {
 			// every frame.
 			if(groundType!=1){
 				groundType=1;
-				WheelFrictionCurve wfc1=wheelCollider.forwardFriction;
-				WheelFrictionCurve wfc2=wheelCollider.sidewaysFriction;
-				wfc1.stiffness=grassForwardStifness;
-				wfc2.stiffness=grassSideStifness;
-				wheelCollider.forwardFriction=wfc1;
-				wheelCollider.sidewaysFriction=wfc2;
+				WheelFrictionCurve forwardFriction=wheelCollider.forwardFriction;
+				WheelFrictionCurve sidewaysFriction=wheelCollider.sidewaysFriction;
+				forwardFriction.stiffness=grassForwardStifness;
+				sidewaysFriction.stiffness=grassSideStifness;
+				wheelCollider.forwardFriction=forwardFriction;
+				wheelCollider.sidewaysFriction=sidewaysFriction;
 			}
 		}
 		else {
 			if(groundType!=0){
 				groundType=0;
-				WheelFrictionCurve wfc1=wheelCollider.forwardFriction;
-				WheelFrictionCurve wfc2=wheelCollider.sidewaysFriction;
-				wfc1.stiffness=normalForwardStifness;
-				wfc2.stiffness=normalSideStifness;
-				wheelCollider.forwardFriction=wfc1;
-				wheelCollider.sidewaysFriction=wfc2;
+				WheelFrictionCurve forwardFriction=wheelCollider.forwardFriction;
+				WheelFrictionCurve sidewaysFriction=wheelCollider.sidewaysFriction;
+				forwardFriction.stiffness=normalForwardStifness;
+				sidewaysFriction.stiffness=normalSideStifness;
+				wheelCollider.forwardFriction=forwardFriction;
+				wheelCollider.sidewaysFriction=sidewaysFriction;
 			}
 		}
 	}
