@@ -35,8 +35,8 @@ public class Flaque : MonoBehaviour
         {
             // Triggers sit on the main collider object; the car object holding BlockSteering is
             // reached through GetCar.
-            GameObject ChildGameobject = other.gameObject.GetComponent<GetCar>().car;
-            ChildGameobject.GetComponent<BlockSteering>().BloqueSteering(flaqueDuration, blueTrail);
+            GameObject car = other.gameObject.GetComponent<GetCar>().car;
+            car.GetComponent<BlockSteering>().BloqueSteering(flaqueDuration, blueTrail);
 
             source.Play();
 

@@ -10,7 +10,7 @@ public class LANROREX_Sound : MonoBehaviour {
   
   // Member variables
   public AudioClip[]              acSounds;
-  private Dictionary<string, AudioClip> dAudioSources;
+  private Dictionary<string, AudioClip> dAudioClips;
   [HideInInspector]
   public float                  fGlobaleSoundVolume;
   [HideInInspector]
@@ -38,14 +38,14 @@ public class LANROREX_Sound : MonoBehaviour {
   private void Init() {
     AlreadyInit = true;
 
-    dAudioSources = new Dictionary<string, AudioClip>();
+    dAudioClips = new Dictionary<string, AudioClip>();
     alPausableSound = new List<AdditionnalCollection.Sound>();
     alDeletedPausableSound = new List<AdditionnalCollection.Sound>();
     alMutableMusic = new List<AdditionnalCollection.Sound>();
     
     // Clip names are keys, so two clips with the same name make Add throw.
     for(int _i=0, _iLength = acSounds.Length ; _i < _iLength ; _i++) {
-      dAudioSources.Add(acSounds[_i].name,acSounds[_i]);
+      dAudioClips.Add(acSounds[_i].name,acSounds[_i]);
     }
     
     // The stored ints mean 1 on and 0 off; the default is 1.
@@ -116,21 +116,21 @@ public class LANROREX_Sound : MonoBehaviour {
       Init();
     }
     
-    if(dAudioSources.ContainsKey(_sSoundName)) {
-      return dAudioSources[_sSoundName];
+    if(dAudioClips.ContainsKey(_sSoundName)) {
+      return dAudioClips[_sSoundName];
     }
     
     Debug.LogWarning("SOUND NOT REGISTERED : "+_sSoundName);
     // Unknown names fall back to the "_default" clip, which must be in acSounds or this lookup
     // throws.
-    return dAudioSources["_default"];
+    return dAudioClips["_default"];
   }
   
   /// <summary>
   /// Requires Init to have run, since the dictionary is created there.
   /// </summary>
   public bool Contains(string _sSoundName) {
-    return dAudioSources.ContainsKey(_sSoundName);
+    return dAudioClips.ContainsKey(_sSoundName);
   }
   
   public void TimeScaleChange(float _fTimeScale) {
