@@ -28,8 +28,8 @@ public class CountDown : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(finished){
-			// Slides upward until y reaches 16; endY is not used for this limit.
-			if(this.transform.localPosition.y<16){
+			// Slides upward until y reaches endY.
+			if(this.transform.localPosition.y<endY){
 				Vector3 temp=this.transform.localPosition;
 				temp.y+=vanishSpeed*Time.deltaTime;
 				this.transform.localPosition=temp;

@@ -4,8 +4,7 @@ using UnityEngine;
 /// In-race overlay: shows rounds, time, rank and lap times, and relays steer and brake presses to
 /// LANROREX_StaticData.
 /// </summary>
-public class
-GUI_InGame : GUI_Base
+public class GUI_InGame : GUI_Base
 {
     // Evenements
     public event ButtonHandler evtBtnPauseClicked;

@@ -441,11 +441,11 @@ public class KartController : MonoBehaviour
                 leftBtnZoneSet = true;
                 break;
             case StaticDataCollection.ButtonType.Right:
-                rightBtnZone = rct; ;
+                rightBtnZone = rct;
                 rightBtnZoneSet = true;
                 break;
             case StaticDataCollection.ButtonType.Brake:
-                brakeBtnZone = rct; ;
+                brakeBtnZone = rct;
                 brakeBtnZoneSet = true;
                 break;
         }
