@@ -44,7 +44,6 @@ public class BlockSteering : MonoBehaviour
         for (int i = 0; i < _wheels.wheels.Length; i++)
         {
             WheelCollider wc = _wheels.wheels[i].wheelCollider;
-            WheelFrictionCurve forwardFriction = wc.forwardFriction;
             WheelFrictionCurve sidewaysFriction = wc.sidewaysFriction;
             sidewaysFriction.stiffness = sideStifness;
             wc.sidewaysFriction = sidewaysFriction;

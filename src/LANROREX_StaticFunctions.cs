@@ -30,7 +30,7 @@ public class LANROREX_StaticFunctions : MonoBehaviour
 		int seconds = Mathf.FloorToInt(_fTimeInSeconds - minutes * 60);
 		// The fraction is truncated, not rounded, so 0.999 s shows 99 and never carries into the
 		// seconds.
-		int milliseconds = (int)((_fTimeInSeconds - minutes * 60 - seconds) * 100);
+		int hundredths = (int)((_fTimeInSeconds - minutes * 60 - seconds) * 100);
 		
 		if (minutes <= 9)
 		{
@@ -42,13 +42,13 @@ public class LANROREX_StaticFunctions : MonoBehaviour
 			tmpFormat += "0";
 		}
 		tmpFormat += "{1}\"";
-		if (milliseconds <= 9)
+		if (hundredths <= 9)
 		{
 			tmpFormat += "0";
 		}
 		tmpFormat += "{2}";
 
-		return string.Format(tmpFormat, minutes, seconds, milliseconds);
+		return string.Format(tmpFormat, minutes, seconds, hundredths);
 	}
 	
 	/// <summary>

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -6,8 +5,8 @@ using UnityEngine;
 /// the training variants below.
 /// </summary>
 public class LevelDesignSwitcher : MonoBehaviour {
-    private string[] circuitsName = new string[6] { "Monaco", "Abu Dhabi", "Spa", "Shangai", "Singapour", "MoonRace" };
-    private string[] difficultyName = new string[3] { "B", "P", "E" };
+    private string[] circuitsName = new string[] { "Monaco", "Abu Dhabi", "Spa", "Shangai", "Singapour", "MoonRace" };
+    private string[] difficultyName = new string[] { "B", "P", "E" };
 
     public int heightButton = 50;
     public int widthButton = 100;

@@ -37,10 +37,10 @@ public class SaveDataManager
         public string name;
     }
 
-    private static Dictionary<string, SaveDataManager.Achievement> achievements = null;
-    public static SaveDataManager.TrackResult ResultToShare = null;
+    private static Dictionary<string, Achievement> achievements = null;
+    public static TrackResult ResultToShare = null;
 
-    private static Dictionary<string, SaveDataManager.TrackResult> trackResults=null;
+    private static Dictionary<string, TrackResult> trackResults=null;
 
     private static bool notificationStatus = false;
     private static ProfileFacebook profileFacebook = null;
@@ -127,14 +127,14 @@ public class SaveDataManager
     /// <summary>
     /// Null until LoadFromPlayerPrefs has run.
     /// </summary>
-    public static Dictionary<string, SaveDataManager.TrackResult> TrackResults
+    public static Dictionary<string, TrackResult> TrackResults
     {
         get
         {
             return trackResults;
         }
     }
-    public static Dictionary<string, SaveDataManager.Achievement> Achievements
+    public static Dictionary<string, Achievement> Achievements
     {
         get
         {
@@ -196,10 +196,10 @@ public class SaveDataManager
         achievements = new Dictionary<string, Achievement>();
         if (PlayerPrefs.HasKey("achievements"))
         {
-            Achievement[] results = _DeserializeFromPlayerPrefs("achievements") as Achievement[];
-            for (int i = 0; i < results.Length; i++)
+            Achievement[] savedAchievements = _DeserializeFromPlayerPrefs("achievements") as Achievement[];
+            for (int i = 0; i < savedAchievements.Length; i++)
             {
-                achievements.Add(results[i].achievementId, results[i]);
+                achievements.Add(savedAchievements[i].achievementId, savedAchievements[i]);
             }
         }
         // Runs after the achievements dictionary is filled.
