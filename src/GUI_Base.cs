@@ -171,7 +171,7 @@ public class GUI_Base : MonoBehaviour
 	{
 		scrptRoot = _scrptRoot;
 		// NGUI sizes the UI by activeHeight, so the pixel width is scaled into UI units. Example:
-		// activeHeight 720 on a 1080 x 1920 screen gives a scale of 0.667 and an offset of 1280.
+		// activeHeight 720 on a 1920 x 1080 screen gives a scale of 0.667 and an offset of 1280.
 		float fScale = scrptRoot.activeHeight / ( Screen.height * 1f );
 		vGUIOffSetFOrTween = new Vector3( Screen.width * fScale, 0, 0 );
 		transform.parent = _camCamera.transform;
@@ -283,9 +283,9 @@ public class GUI_Base : MonoBehaviour
 		// Hidden buttons are included, so a later call with true shows them again.
 		UIButton[] tBoutons = gameObject.GetComponentsInChildren< UIButton >( true );
 		
-		foreach( UIButton ancBoutton in tBoutons )
+		foreach( UIButton scrptButton in tBoutons )
 		{
-			NGUITools.SetActive( ancBoutton.gameObject, _b);
+			NGUITools.SetActive( scrptButton.gameObject, _b);
 		}
 	}
 	
