@@ -12,8 +12,8 @@ public class LANROREX_StaticData : MonoBehaviour
 {
 	#region events
 	/// <summary>
-	/// Every event below is raised through a wrapper that checks for null first, so raising one
-	/// with no subscribers does nothing. Handlers run synchronously in subscription order.
+	/// Every event below that is raised goes through a wrapper that checks for null first, so raising
+	/// one with no subscribers does nothing. Handlers run synchronously in subscription order.
 	/// </summary>
 	public static EventPlayer evtPlayerAdded;
 	public static EventPlayer evtPlayerDeleted;

@@ -134,7 +134,7 @@ public class TWEAK_InGameFakeEvents : MonoBehaviour
 		playerInfo.fCurTime += Time.deltaTime;
 		LANROREX_StaticData.SetCurPlayerInGameInfo(playerInfo);
 
-		// Keys A and B enable and disable the brake button for testing.
+		// Keys A and B press and release the brake button for testing.
 		if (Input.GetKeyDown(KeyCode.A))
 		{
 			LANROREX_StaticData.MenuCanPressButton(StaticDataCollection.ButtonType.Brake, true);

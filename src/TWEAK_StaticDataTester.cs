@@ -118,7 +118,7 @@ public class TWEAK_StaticDataTester : MonoBehaviour {
 	private IEnumerator DelayFbConnect(float _fDelay){
 		yield return new WaitForSeconds(_fDelay);
 		// The "player" id matches the one given to PlayerInGameInfo, so these rows belong to the
-		// local player. Each id below gets one row per track.
+		// local player. Each id gets one friends' row (AddPlayer) per track.
 		LANROREX_StaticData.AddPlayer("TRACK_0", 1542f, 1548f, "player", "Moi", "http://avatars.example/user1/picture?type=square", 0, 0, 4, 5);
 		LANROREX_StaticData.AddPlayer("TRACK_1", 1245f, 1004f, "player", "Moi", "http://avatars.example/user1/picture?type=square", 1, 1, 1, 1);
 		LANROREX_StaticData.AddPlayer("TRACK_2", 768f, 457f, "player", "Moi", "http://avatars.example/user1/picture?type=square", 0, 0, 0, 0);
