@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The menus as the harness scenes run them (issue 2).
+/// The menus as the harness scenes run them.
 /// </summary>
 public class MenuTests : GameTest
 {

@@ -140,7 +140,7 @@ public class ServicesTests : GameTest
 	}
 	#endregion
 
-	#region Jobs of the services issue
+	#region What the player does
 	[Fact]
 	public void Start_RegistersOnce_ShowsTheMenu_LoadsTheSave_AsksGameCenterOnce_RegistersTheDevice()
 	{
